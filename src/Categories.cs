@@ -18,7 +18,7 @@ namespace ShoppingList
         private MenuItem menuAbout;
         private MenuItem menuDelete;
 
-        private GALRAZOControls.PPC.SliderList.SliderList sliderList1;
+        private ARBOControls.PPC.SliderList.SliderList sliderList1;
         private MenuItem menuCheck;
         private MenuItem menuSelectAll;
         private MenuItem menuSelectNone;
@@ -73,7 +73,7 @@ namespace ShoppingList
 
 
             this.menuDeleteItems = new System.Windows.Forms.MenuItem();
-            this.sliderList1 = new GALRAZOControls.PPC.SliderList.SliderList();
+            this.sliderList1 = new ARBOControls.PPC.SliderList.SliderList();
             this.inputPanel1 = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
             this.SuspendLayout();
             // 
@@ -249,7 +249,7 @@ namespace ShoppingList
                     {
                         panelItem.Checked = false;
                     }
-                    panelItem.OnItemChecked += new GALRAZOControls.PPC.SliderList.ItemChecked(item_OnItemChecked);
+                    panelItem.OnItemChecked += new ARBOControls.PPC.SliderList.ItemChecked(item_OnItemChecked);
                     panelItem.dataIndex = x;
 
                     panelItem.Font = this.Font;
@@ -262,7 +262,7 @@ namespace ShoppingList
             }
             this.sliderList1.EndUpdate();
         }
-        private void item_OnItemChecked(GALRAZOControls.PPC.SliderList.IItem Item, bool Checked)
+        private void item_OnItemChecked(ARBOControls.PPC.SliderList.IItem Item, bool Checked)
         {
             sliderList1.Focus();
             // Checking a radio item in pick mode returns its text as the chosen category and
@@ -600,10 +600,10 @@ namespace ShoppingList
         /// <summary>
         /// Radio item carrying the position of its category in categoryList; -1 until set.
         /// </summary>
-        class MyPanelItem : GALRAZOControls.PPC.SliderList.RadioItem
+        class MyPanelItem : ARBOControls.PPC.SliderList.RadioItem
         {
             public int dataIndex;
-            public MyPanelItem(GALRAZOControls.PPC.SliderList.SliderList sl)
+            public MyPanelItem(ARBOControls.PPC.SliderList.SliderList sl)
                 : base(sl)
             {
                 this.dataIndex = -1;
@@ -613,10 +613,10 @@ namespace ShoppingList
         /// <summary>
         /// Check item carrying the position of its category in categoryList; -1 until set.
         /// </summary>
-        class MyPanelCehckedItem : GALRAZOControls.PPC.SliderList.CheckItem
+        class MyPanelCehckedItem : ARBOControls.PPC.SliderList.CheckItem
         {
             public int dataIndex;
-            public MyPanelCehckedItem(GALRAZOControls.PPC.SliderList.SliderList sl)
+            public MyPanelCehckedItem(ARBOControls.PPC.SliderList.SliderList sl)
                 : base(sl)
             {
                 this.dataIndex = -1;

@@ -1,5 +1,5 @@
 using System;
-using GALRAZOControls.PPC.SliderList;
+using ARBOControls.PPC.SliderList;
 using System.Drawing;
 using System.Windows.Forms;
 
