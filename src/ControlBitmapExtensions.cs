@@ -11,20 +11,16 @@ namespace ShoppingList
     public static class ControlBitmapExtensions
     {
         #region Snashot
-        [DllImport("coredll.dll")]
-        private static extern bool BitBlt(IntPtr hdc, int nXDest, int nYDest,
-            int nWidth, int nHeight, IntPtr hdcSrc, int nXSrc, int nYSrc, Int32 dwRop);
-
         //Snapshot
         public static Bitmap GetSnapshot(this Control Control)
         {
             // The snapshot covers the full width and one row less than the full height.
             Rectangle boundingRect = new Rectangle(0, 0, Control.Width, Control.Height - 1);
-            Graphics graphicsFrom = Control.CreateGraphics();
             Bitmap returnBitmap = new Bitmap(boundingRect.Width, boundingRect.Height);
             Graphics graphicsTo = Graphics.FromImage(returnBitmap);
-            BitBlt(graphicsTo.GetHdc(), 0, 0, boundingRect.Width, boundingRect.Height,
-                graphicsFrom.GetHdc(), boundingRect.Left, boundingRect.Top, (int)(CopyPixelOperation.SourceCopy));
+            // A form's Location is on the screen already; a child's is within its parent.
+            Point origin = Control.Parent == null ? Control.Location : Control.Parent.PointToScreen(Control.Location);
+            graphicsTo.CopyFromScreen(origin, Point.Empty, boundingRect.Size, CopyPixelOperation.SourceCopy);
             graphicsTo.Dispose();
             return returnBitmap;
         }
