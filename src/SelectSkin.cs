@@ -163,7 +163,7 @@ namespace ShoppingList
 			// get skin from dir
 			Assembly curAsm					= System.Reflection.Assembly.GetExecutingAssembly();
 			string path						= System.IO.Path.GetDirectoryName(curAsm.ManifestModule.FullyQualifiedName);
-			string	skinsDir				= path + "\\" + "skins";
+			string	skinsDir				= System.IO.Path.Combine(path, "skins");
 			_dirs							= System.IO.Directory.GetDirectories(skinsDir);
 			skinList.Clear();
 			foreach(string dir in _dirs)

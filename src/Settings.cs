@@ -84,7 +84,7 @@ namespace ShoppingList
 			Assembly _assembly;
 			_assembly = Assembly.GetExecutingAssembly();
 			FileInfo _FileInfo = new FileInfo(_assembly.ManifestModule.FullyQualifiedName);
-			string path = _FileInfo.DirectoryName + @"\lang";
+			string path = Path.Combine(_FileInfo.DirectoryName, "lang");
 			// An empty folder gives an empty list with no items.
 			_dirs = Directory.GetFiles(path, "*.ini");
 			foreach (String dir in _dirs)
