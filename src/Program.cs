@@ -70,6 +70,7 @@ namespace ShoppingList
 
 			// An unrecognized or absent style falls back to bold. "tiny" uses regular weight and
 			// also turns on _tinyFont.
+			_tinyFont = false;
 			if (skinIni["main_view"]["FONT_STYLE"].Equals("normal"))
 			{
 				_fontStyle = System.Drawing.FontStyle.Regular;
@@ -85,8 +86,6 @@ namespace ShoppingList
 			else if (skinIni["main_view"]["FONT_STYLE"].Equals("tiny"))
 			{
 				_fontStyle = System.Drawing.FontStyle.Regular;
-				// _tinyFont is only ever set here and never reset, so switching from a tiny skin
-				// to another skin leaves it true.
 				_tinyFont = true;
 			}
 			else
