@@ -12,6 +12,11 @@ namespace ShoppingList
 		private Image backgroundImage;
 		private Image pressedImage;
 		private bool pressed=false;
+		public PictureButton()
+		{
+			// Desktop Windows Forms refuses a transparent BackColor unless the control allows it.
+			this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+		}
 		public Image BackgroundImage
 		{
 			get
