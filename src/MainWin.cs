@@ -628,7 +628,7 @@ namespace ShoppingList
 
         /// <summary>
         /// The dialog result is stored as a file name only. On the next start the constructor
-        /// rebuilds the full path under "lang". _changed is set even when nothing was selected.
+        /// rebuilds the full path under "lang". Leaving without a choice changes nothing.
         /// Load errors are swallowed, so the previous texts can stay on screen.
         /// </summary>
         private void menuLanguage_Click(object sender, EventArgs e)
@@ -638,13 +638,13 @@ namespace ShoppingList
             settForm.ShowDialog();
 
             string hLang = settForm._selectedLang;
-            ShopingData._userSetLanguage = Path.GetFileName(hLang);
-            ShopingData._changed = true;
 
             settForm.Dispose();
 
             if (hLang.Length > 0)
             {
+                ShopingData._userSetLanguage = Path.GetFileName(hLang);
+                ShopingData._changed = true;
                 Cursor.Current = Cursors.WaitCursor;
                 try
                 {
