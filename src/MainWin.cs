@@ -296,6 +296,9 @@ namespace ShoppingList
             form.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             if (ShopingData._fullScreen == true)
             {
+                // A desktop window manager maximizes only after the form is shown, so the form
+                // takes the whole screen here, before its Load lays out the controls.
+                form.Bounds = Screen.PrimaryScreen.Bounds;
                 form.WindowState = FormWindowState.Maximized;
             }
             else
