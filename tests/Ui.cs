@@ -34,6 +34,7 @@ namespace ShoppingList.Tests
 
         private static readonly List<Exception> Errors = new List<Exception>();
         private static readonly List<Timer> Pending = new List<Timer>();
+        private static int _ran;
 
         static Ui()
         {
@@ -62,6 +63,7 @@ namespace ShoppingList.Tests
         public static void Drive(Action open, params Step[] steps)
         {
             Errors.Clear();
+            _ran = 0;
             Schedule(steps, 0);
             try
             {
@@ -75,6 +77,7 @@ namespace ShoppingList.Tests
             }
             if (Errors.Count > 0)
                 throw new Exception("UI step failed", Errors[0]);
+            Assert.Equal(steps.Length, _ran);
         }
 
         private static void Schedule(Step[] steps, int i)
@@ -98,6 +101,7 @@ namespace ShoppingList.Tests
                     return;
                 }
                 Drop(timer);
+                _ran++;
                 Schedule(steps, i + 1);
                 try
                 {
