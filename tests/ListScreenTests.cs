@@ -1,0 +1,157 @@
+using System.IO;
+using System.Linq;
+using ARBOControls.PPC.SliderList;
+using Microsoft.WindowsMobile.Forms;
+using Xunit;
+
+namespace ShoppingList.Tests
+{
+    /// <summary>
+    /// Saved lists, Categories and SMS recipients: the second to fourth buttons' screens.
+    /// </summary>
+    public class ListScreenTests : UiTest
+    {
+        private static HeadlineCheckItem Headline(SliderList list, string text)
+        {
+            return Ui.Rows<HeadlineCheckItem>(list).Single(r => r.HeadlineText == text);
+        }
+
+        private static Ui.Step Answer(bool left)
+        {
+            return Ui.On<MyMessageBox>(box => Ui.Click(left ? box.manilaButtonLeft : box.manilaButtonRight));
+        }
+
+        [Fact]
+        public void SavedListsAddRenameOpenAndDelete()
+        {
+            MainWin main = App.Start();
+            string title = null;
+            Ui.Drive(() => App.Press(main, "savedListsBtn"),
+                Ui.On<SelectNamedList>(f =>
+                {
+                    MyManilaTextBox name = Ui.Get<MyManilaTextBox>(f, "txtAddItem");
+                    PictureButton add = Ui.Get<PictureButton>(f, "btnAddItem");
+                    name.Text = "Weekend";
+                    Ui.Press(add);
+                    name.Text = "Party";
+                    Ui.Press(add);
+                    Ui.Tap(Ui.List(f), Headline(Ui.List(f), "Weekend"), 10);
+                    Ui.Menu(f, "menuEdit");
+                    Assert.Equal("Weekend", name.Text);
+                    name.Text = "Weekly";
+                    Ui.Press(add);
+                    Ui.Tap(Ui.List(f), Headline(Ui.List(f), "Weekly"), Ui.List(f).Width - 10);
+                    Ui.Menu(f, "menuSelectAll");
+                    Ui.Menu(f, "menuDeleteItems");
+                    Ui.Menu(f, "menuBack");
+                }),
+                Ui.On<ShopingList>(list =>
+                {
+                    title = Ui.Get<MyManilaHeader>(list, "manilaHeader1").Text;
+                    ShopingData.addItem(ShopingData.savedLists.Single(l => l.name == "Weekly").itemsList, "Milk", "Dairy", "");
+                    Ui.Menu(list, "menuBack");
+                }),
+                Answer(false));
+            Assert.Equal("Weekly", title);
+            Assert.Equal(new[] { "Shopping List", "Weekly" }, ShopingData.savedLists.Select(l => l.name));
+        }
+
+        [Fact]
+        public void DeletingAListWithItemsAsksFirst()
+        {
+            MainWin main = App.Start();
+            ShopingData.addList("Weekend");
+            ShopingData.addItem(ShopingData.savedLists[1].itemsList, "Milk", "Dairy", "");
+            string header = null;
+            Ui.Drive(() => App.Press(main, "savedListsBtn"),
+                Ui.On<SelectNamedList>(f =>
+                {
+                    Ui.Tap(Ui.List(f), Headline(Ui.List(f), "Weekend"), 10);
+                    Ui.Menu(f, "menuDeleteItems");
+                    Ui.Menu(f, "menuBack");
+                }),
+                Ui.On<MyMessageBox>(box =>
+                {
+                    header = box.manilaHeader1.Text;
+                    Ui.Click(box.manilaButtonLeft);
+                }));
+            Assert.Equal("Delete list", header);
+            Assert.Single(ShopingData.savedLists);
+        }
+
+        [Fact]
+        public void CategoriesAddRenameAndDeleteButNeverCheckTheGeneralOne()
+        {
+            MainWin main = App.Start();
+            bool generalChecked = true;
+            Ui.Drive(() => App.Press(main, "categoriesBtn"), Ui.On<Categories>(f =>
+            {
+                SliderList list = Ui.List(f);
+                MyManilaTextBox name = Ui.Get<MyManilaTextBox>(f, "txtAddItem");
+                PictureButton add = Ui.Get<PictureButton>(f, "btnAddItem");
+                foreach (string category in new[] { "Dairy", "Fruit", "Bread" })
+                {
+                    name.Text = category;
+                    Ui.Press(add);
+                }
+                Ui.Tap(list, Ui.Rows<CheckItem>(list).Single(r => r.Text == "Dairy"));
+                Ui.Menu(f, "menuEdit");
+                name.Text = "Milk products";
+                Ui.Press(add);
+                Ui.Tap(list, Ui.Rows<CheckItem>(list)[0]);
+                Ui.Menu(f, "menuSelectAll");
+                generalChecked = Ui.Rows<CheckItem>(list)[0].Checked;
+                Ui.Tap(list, Ui.Rows<CheckItem>(list).Single(r => r.Text == "Milk products"));
+                Ui.Menu(f, "menuDelete");
+                Ui.Menu(f, "menuBack");
+            }));
+            Assert.False(generalChecked);
+            Assert.Equal(new[] { "General", "Milk products" }, ShopingData.categoryList.Select(c => c.name));
+        }
+
+        [Fact]
+        public void SmsRecipientsAddEditDeleteAndTakeOneFromThePhonebook()
+        {
+            MainWin main = App.Start();
+            File.WriteAllText(App.PathOf("contacts.txt"), "Bob;+100\nCarol;+200\n");
+            string missing = null;
+            Ui.Drive(() => App.Press(main, "smsPeopleBtn"),
+                Ui.On<SMSTarget>(f =>
+                {
+                    SliderList list = Ui.List(f);
+                    MyManilaTextBox name = Ui.Get<MyManilaTextBox>(f, "txtName");
+                    MyManilaTextBox number = Ui.Get<MyManilaTextBox>(f, "txtPhoneNumber");
+                    PictureButton add = Ui.Get<PictureButton>(f, "btnAddItem1");
+                    name.Text = "Ann";
+                    Ui.Press(add);
+                    number.Text = "555";
+                    Ui.Press(add);
+                    name.Text = "Dan";
+                    number.Text = "777";
+                    Ui.Press(add);
+                    Ui.Tap(list, Headline(list, "Ann"));
+                    Ui.Menu(f, "menuEdit");
+                    number.Text = "556";
+                    Ui.Press(add);
+                    Ui.Tap(list, Headline(list, "Dan"));
+                    Ui.Menu(f, "menuDelete");
+                    Ui.Menu(f, "menuPhonbook");
+                    Ui.Menu(f, "menuPhonbook");
+                    Ui.Menu(f, "menuBack");
+                }),
+                Ui.On<MyMessageBox>(box =>
+                {
+                    missing = box.manilaHeader1.Text;
+                    Ui.Click(box.manilaButtonCenter);
+                }),
+                Ui.On<ChooseContactDialog>(book =>
+                {
+                    book.Contacts.SelectedIndex = 1;
+                    book.OkButton.PerformClick();
+                }),
+                Ui.On<ChooseContactDialog>(book => book.CancelButtonControl.PerformClick()));
+            Assert.Equal("Missing input", missing);
+            Assert.Equal(new[] { "Ann 556", "Carol +200" }, ShopingData.smsTargetList.Select(u => u.name + " " + u.phone));
+        }
+    }
+}
