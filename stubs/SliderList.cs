@@ -253,9 +253,6 @@ namespace ARBOControls.PPC.SliderList
         protected SliderList list;
         protected int height;
         protected Rectangle textRect;
-        protected string headlineText;
-        protected Font headlineFont;
-        protected Color headlineColor;
         private Bitmap _background;
 
         public TextItem(SliderList SL)
@@ -269,6 +266,13 @@ namespace ARBOControls.PPC.SliderList
         public string Text { get; set; }
         public Font Font { get; set; }
         public Color TextColor { get; set; }
+
+        /// <summary>
+        /// Drawn above Text when set (the headline rows).
+        /// </summary>
+        public string HeadlineText { get; set; }
+        public Font HeadlineFont { get; set; }
+        public Color HeadlineColor { get; set; }
 
         /// <summary>
         /// A row that is not enabled ignores taps.
@@ -344,10 +348,10 @@ namespace ARBOControls.PPC.SliderList
             }
             Rectangle rect = textRect.IsEmpty ? new Rectangle(left, Top, Width - left - RightSpace, height) : textRect;
             Font font = Font ?? list.Font;
-            if (headlineText != null)
+            if (HeadlineText != null)
             {
                 Rectangle top = new Rectangle(rect.X, rect.Y, rect.Width, rect.Height / 2);
-                DrawText(g, headlineText, headlineFont ?? font, headlineColor, top);
+                DrawText(g, HeadlineText, HeadlineFont ?? font, HeadlineColor, top);
                 rect = new Rectangle(rect.X, top.Bottom, rect.Width, rect.Height - top.Height);
             }
             DrawText(g, Text, font, TextColor, rect);
@@ -475,24 +479,6 @@ namespace ARBOControls.PPC.SliderList
             : base(sl)
         {
         }
-
-        public string HeadlineText
-        {
-            get { return headlineText; }
-            set { headlineText = value; }
-        }
-
-        public Font HeadlineFont
-        {
-            get { return headlineFont; }
-            set { headlineFont = value; }
-        }
-
-        public Color HeadlineColor
-        {
-            get { return headlineColor; }
-            set { headlineColor = value; }
-        }
     }
 
     /// <summary>
@@ -507,24 +493,6 @@ namespace ARBOControls.PPC.SliderList
         }
 
         public event ThumbnailClicked OnThumbnailClicked;
-
-        public string HeadlineText
-        {
-            get { return headlineText; }
-            set { headlineText = value; }
-        }
-
-        public Font HeadlineFont
-        {
-            get { return headlineFont; }
-            set { headlineFont = value; }
-        }
-
-        public Color HeadlineColor
-        {
-            get { return headlineColor; }
-            set { headlineColor = value; }
-        }
 
         public Bitmap Thumbnail { get; set; }
 

@@ -16,11 +16,7 @@ namespace ShoppingList.Tests
             string message = null;
             Ui.Drive(() => Ui.Menu(main, "menuImport"),
                 Ui.On("DialogForm", dialog => Ui.OpenFile(dialog, file)),
-                Ui.On<MyMessageBox>(box =>
-                {
-                    message = box.manilaHeader1.Text + "|" + Ui.Get<System.Windows.Forms.TextBox>(box, "textBox1").Text.Replace("\r\n", "|");
-                    Ui.Click(box.manilaButtonCenter);
-                }));
+                Ui.Box(seen => message = seen));
             File.Delete(file);
             return message;
         }
@@ -60,11 +56,7 @@ namespace ShoppingList.Tests
             ShopingData.addList("Weekend");
             ShopingData.addItem(ShopingData.savedLists[1].itemsList, "Chips", "General", "");
             string message = null;
-            Ui.Drive(() => Ui.Menu(main, "menuExport"), Ui.On<MyMessageBox>(box =>
-            {
-                message = Ui.Get<System.Windows.Forms.TextBox>(box, "textBox1").Text;
-                Ui.Click(box.manilaButtonCenter);
-            }));
+            Ui.Drive(() => Ui.Menu(main, "menuExport"), Ui.Box(seen => message = seen));
             Assert.EndsWith("export.txt", message);
             Assert.Equal("Database: Shopping List\nDairy,2,Milk\nDatabase: Weekend\nGeneral,,Chips\n",
                 File.ReadAllText(App.PathOf("export.txt")).Replace("\r", ""));

@@ -16,11 +16,6 @@ namespace ShoppingList.Tests
             return Ui.Rows<HeadlineCheckItem>(list).Single(r => r.HeadlineText == text);
         }
 
-        private static Ui.Step Answer(bool left)
-        {
-            return Ui.On<MyMessageBox>(box => Ui.Click(left ? box.manilaButtonLeft : box.manilaButtonRight));
-        }
-
         [Fact]
         public void SavedListsAddRenameOpenAndDelete()
         {
@@ -51,7 +46,7 @@ namespace ShoppingList.Tests
                     ShopingData.addItem(ShopingData.savedLists.Single(l => l.name == "Weekly").itemsList, "Milk", "Dairy", "");
                     Ui.Menu(list, "menuBack");
                 }),
-                Answer(false));
+                Ui.Box(seen => { }, MyMessageBox.Result.RightButton));
             Assert.Equal("Weekly", title);
             Assert.Equal(new[] { "Shopping List", "Weekly" }, ShopingData.savedLists.Select(l => l.name));
         }
@@ -70,12 +65,8 @@ namespace ShoppingList.Tests
                     Ui.Menu(f, "menuDeleteItems");
                     Ui.Menu(f, "menuBack");
                 }),
-                Ui.On<MyMessageBox>(box =>
-                {
-                    header = box.manilaHeader1.Text;
-                    Ui.Click(box.manilaButtonLeft);
-                }));
-            Assert.Equal("Delete list", header);
+                Ui.Box(seen => header = seen, MyMessageBox.Result.LeftButton));
+            Assert.StartsWith("Delete list|", header);
             Assert.Single(ShopingData.savedLists);
         }
 
@@ -139,18 +130,14 @@ namespace ShoppingList.Tests
                     Ui.Menu(f, "menuPhonbook");
                     Ui.Menu(f, "menuBack");
                 }),
-                Ui.On<MyMessageBox>(box =>
-                {
-                    missing = box.manilaHeader1.Text;
-                    Ui.Click(box.manilaButtonCenter);
-                }),
+                Ui.Box(seen => missing = seen),
                 Ui.On<ChooseContactDialog>(book =>
                 {
                     book.Contacts.SelectedIndex = 1;
                     book.OkButton.PerformClick();
                 }),
                 Ui.On<ChooseContactDialog>(book => book.CancelButtonControl.PerformClick()));
-            Assert.Equal("Missing input", missing);
+            Assert.StartsWith("Missing input|", missing);
             Assert.Equal(new[] { "Ann 556", "Carol +200" }, ShopingData.smsTargetList.Select(u => u.name + " " + u.phone));
         }
     }

@@ -156,12 +156,8 @@ namespace ShoppingList.Tests
         {
             MainWin main = App.Start();
             string header = null;
-            Ui.Drive(() => Ui.Menu(main, "menuAbout"), Ui.On<MyMessageBox>(box =>
-            {
-                header = box.manilaHeader1.Text;
-                Ui.Click(box.manilaButtonCenter);
-            }));
-            Assert.Equal("About", header);
+            Ui.Drive(() => Ui.Menu(main, "menuAbout"), Ui.Box(seen => header = seen));
+            Assert.StartsWith("About|", header);
             main.Dispose();
         }
 
@@ -176,12 +172,8 @@ namespace ShoppingList.Tests
                     ShopingData.addList("Weekend");
                     Ui.Menu(main, "menuExit");
                 }),
-                Ui.On<MyMessageBox>(box =>
-                {
-                    header = box.manilaHeader1.Text;
-                    Ui.Click(box.manilaButtonLeft);
-                }));
-            Assert.Equal("Save changes", header);
+                Ui.Box(seen => header = seen, MyMessageBox.Result.LeftButton));
+            Assert.Equal("Save changes||Do you want to save your changes?", header);
             Assert.Contains("Weekend", File.ReadAllText(App.PathOf("ShoppingList.xml")));
         }
 
@@ -190,7 +182,7 @@ namespace ShoppingList.Tests
         {
             MainWin main = App.Start();
             ShopingData.addList("Weekend");
-            Ui.Drive(() => Ui.Menu(main, "menuExit"), Ui.On<MyMessageBox>(box => Ui.Click(box.manilaButtonRight)));
+            Ui.Drive(() => Ui.Menu(main, "menuExit"), Ui.Box(seen => { }, MyMessageBox.Result.RightButton));
             Assert.True(main.IsDisposed);
             Assert.False(File.Exists(App.PathOf("ShoppingList.xml")));
 

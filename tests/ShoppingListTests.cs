@@ -79,12 +79,8 @@ namespace ShoppingList.Tests
         {
             Start();
             string header = null;
-            Edit(f => Add(f), Ui.On<MyMessageBox>(box =>
-            {
-                header = box.manilaHeader1.Text;
-                Ui.Click(box.manilaButtonCenter);
-            }));
-            Assert.Equal("Missing input", header);
+            Edit(f => Add(f), Ui.Box(seen => header = seen));
+            Assert.Equal("Missing input||Please fill in every field.", header);
             Assert.Equal("", Items());
         }
 
@@ -157,12 +153,8 @@ namespace ShoppingList.Tests
         {
             Start(("Milk", "Dairy", "2"));
             string header = null;
-            Edit(f => Ui.Menu(f, "menuDeleteItems"), Ui.On<MyMessageBox>(box =>
-            {
-                header = box.manilaHeader1.Text;
-                Ui.Click(box.manilaButtonCenter);
-            }));
-            Assert.Equal("Nothing checked", header);
+            Edit(f => Ui.Menu(f, "menuDeleteItems"), Ui.Box(seen => header = seen));
+            Assert.StartsWith("Nothing checked|", header);
             Assert.Equal("Dairy,2,Milk", Items());
         }
     }

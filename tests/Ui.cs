@@ -206,6 +206,20 @@ namespace ShoppingList.Tests
             Get<Button>(dialog, "openSaveButton").PerformClick();
         }
 
+        /// <summary>
+        /// A step that notes the message box's header and text, joined by "|", and presses its
+        /// centre button, or the left or right one of two.
+        /// </summary>
+        public static Step Box(Action<string> seen, MyMessageBox.Result button = MyMessageBox.Result.Center)
+        {
+            return On<MyMessageBox>(box =>
+            {
+                seen(box.manilaHeader1.Text + "|" + Get<TextBox>(box, "textBox1").Text.Replace("\r\n", "|"));
+                Click(button == MyMessageBox.Result.LeftButton ? box.manilaButtonLeft
+                    : button == MyMessageBox.Result.RightButton ? box.manilaButtonRight : box.manilaButtonCenter);
+            });
+        }
+
         public static SliderList List(Form form)
         {
             return Get<SliderList>(form, "sliderList1");
