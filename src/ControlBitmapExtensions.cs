@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing;
 using System;
-using System.Runtime.InteropServices;
 
 namespace ShoppingList
 {
