@@ -136,10 +136,10 @@ namespace ShoppingList.Tests
 
         public static T Get<T>(object owner, string field)
         {
-            Type type = owner.GetType();
-            while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null)
-                type = type.BaseType;
-            return (T)type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+            FieldInfo info = null;
+            for (Type t = owner.GetType(); info == null; t = t.BaseType)
+                info = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)info.GetValue(owner);
         }
 
         /// <summary>
