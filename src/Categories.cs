@@ -329,7 +329,7 @@ namespace ShoppingList
 
             // The list fills everything below the header and the text-box row.
             this.sliderList1.Location = new Point(0, this.manilaHeader.Height + this.btnAddItem.Height);
-            this.sliderList1.Height = this.Height - (this.manilaHeader.Height + this.btnAddItem.Height);
+            this.sliderList1.Height = this.ClientSize.Height - (this.manilaHeader.Height + this.btnAddItem.Height);
             this.sliderList1.Width = this.Width;
 
 

@@ -273,7 +273,7 @@ namespace ShoppingList
             manilaHeader1.Width = this.Width;
             manilaHeader1.Location = new Point(0, 0);
             sliderList1.Location = new Point(0, manilaHeader1.Height);
-            sliderList1.Height = this.Height - manilaHeader1.Height;
+            sliderList1.Height = this.ClientSize.Height - manilaHeader1.Height;
             sliderList1.Width = this.Width;
         }
 

@@ -299,6 +299,7 @@ namespace ShoppingList
                 // A desktop window manager maximizes only after the form is shown, so the form
                 // takes the whole screen here, before its Load lays out the controls.
                 form.Bounds = Screen.PrimaryScreen.Bounds;
+                form.StartPosition = FormStartPosition.Manual;
                 form.WindowState = FormWindowState.Maximized;
             }
             else

@@ -84,7 +84,7 @@ namespace ShoppingList
 			pathText._inputPanel = inputPanel1;
 			pathText.Text = ShopingData._exportFile;
 			this.sliderList1.Location = new System.Drawing.Point(0, pathText.Bottom);
-			this.sliderList1.Height = this.Height - pathText.Bottom;
+			this.sliderList1.Height = this.ClientSize.Height - pathText.Bottom;
 			this.sliderList1.Width = this.Width;
 		}
 

@@ -182,7 +182,7 @@ namespace ShoppingList
 			this.txtAddItem.Width = Width - btnAddItem.Width;
 			this.txtAddItem.Location = new Point(0,manilaHeader.Height);
 			this.sliderList1.Location = new System.Drawing.Point(0, manilaHeader.Height+btnAddItem.Height);
-			this.sliderList1.Height = Height - (manilaHeader.Height+btnAddItem.Height);
+			this.sliderList1.Height = ClientSize.Height - (manilaHeader.Height+btnAddItem.Height);
 			this.sliderList1.Width = Width;
 		}
 

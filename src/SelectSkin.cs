@@ -153,7 +153,7 @@ namespace ShoppingList
 			manilaHeader1.Location			= new System.Drawing.Point(0,0);
 
 			sliderList1.Location			= new Point(0,manilaHeader1.Height);
-			sliderList1.Height				= Height - manilaHeader1.Height;
+			sliderList1.Height				= ClientSize.Height - manilaHeader1.Height;
 			sliderList1.Width				= Width;
 			Color c							= Color.FromArgb(223,223,223);
 			sliderList1.BackColor			= c;

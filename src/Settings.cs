@@ -68,7 +68,7 @@ namespace ShoppingList
 			manilaHeader1.Text = MainWin._ini["common"]["SELECT_LANG"];
 			manilaHeader1.Location = new Point(0, 0);
 			sliderList1.Location = new System.Drawing.Point(0, manilaHeader1.Height);
-			sliderList1.Height = this.Height - manilaHeader1.Height;
+			sliderList1.Height = this.ClientSize.Height - manilaHeader1.Height;
 			sliderList1.Width = this.Width;
 			Color color = Color.FromArgb(0xdf, 0xdf, 0xdf);
 			this.sliderList1.BackColor = color;

@@ -193,7 +193,7 @@ private void CreateListFromData()
             sliderList1.Location = new Point(0, btnCategory.Bottom);
             // The list fills everything below the category button, so this must run after the
             // button rows are sized.
-            sliderList1.Height = this.Height-  btnCategory.Bottom ;
+            sliderList1.Height = this.ClientSize.Height-  btnCategory.Bottom ;
             sliderList1.Width = this.Width ;
 
         }

@@ -388,7 +388,7 @@ namespace ShoppingList
 			// The list starts under the header and the two input rows. btnAddItem1 has the number
 			// row's height, so it stands in for that row.
 			sliderList1.Location			= new System.Drawing.Point(0, manilaHeader.Height + btnAddItem1.Height + txtName.Height);
-			sliderList1.Height				= this.Height-(manilaHeader.Height + btnAddItem1.Height + txtName.Height);
+			sliderList1.Height				= this.ClientSize.Height-(manilaHeader.Height + btnAddItem1.Height + txtName.Height);
 			sliderList1.Width				= this.Width;
 		}
 
