@@ -59,6 +59,21 @@ namespace ShoppingList.Tests
         }
 
         [Fact]
+        public void TheHeaderStaysInViewAndTheListEndsWithinTheClientArea()
+        {
+            Start();
+            int headerTop = -1, listBottom = 0, room = 0;
+            Shop(f =>
+            {
+                headerTop = Ui.Get<MyManilaHeader>(f, "manilaHeader1").Top;
+                listBottom = Ui.List(f).Bottom;
+                room = f.ClientSize.Height;
+            });
+            Assert.Equal(0, headerTop);
+            Assert.Equal(room, listBottom);
+        }
+
+        [Fact]
         public void SendOnlyCheckedLeavesOutTheOthersAndTheirCategories()
         {
             Start();

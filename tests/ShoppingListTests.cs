@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using ARBOControls.PPC.SliderList;
 using Xunit;
 
@@ -82,6 +83,24 @@ namespace ShoppingList.Tests
             Edit(f => Add(f), Ui.Box(seen => header = seen));
             Assert.Equal("Missing input||Please fill in every field.", header);
             Assert.Equal("", Items());
+        }
+
+        [Fact]
+        public void MessageBoxesOneAfterAnotherEachCoverTheScreenFromItsTopLeft()
+        {
+            Start();
+            var seen = new System.Collections.Generic.List<System.Drawing.Rectangle>();
+            Ui.Step box = Ui.On<MyMessageBox>(b =>
+            {
+                seen.Add(b.RectangleToScreen(b.ClientRectangle));
+                Ui.Click(b.manilaButtonCenter);
+            });
+            Edit(f =>
+            {
+                Add(f);
+                Add(f);
+            }, box, box);
+            Assert.Equal(new[] { Screen.PrimaryScreen.Bounds, Screen.PrimaryScreen.Bounds }, seen);
         }
 
         [Fact]
