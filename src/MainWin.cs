@@ -297,7 +297,7 @@ namespace ShoppingList
             if (ShopingData._fullScreen == true)
             {
                 // A desktop window manager maximizes only after the form is shown, so the form
-                // takes the whole screen here, before its Load lays out the controls.
+                // takes the whole screen here, at its top left, before its Load lays out the controls.
                 form.Bounds = Screen.PrimaryScreen.Bounds;
                 form.StartPosition = FormStartPosition.Manual;
                 form.WindowState = FormWindowState.Maximized;
