@@ -586,6 +586,7 @@ namespace ShoppingList
             // the list again.
             if (_itemFound)
             {
+                ShopingData._changed = true;
                 this.CreateListFromData();
             }
             else

@@ -152,7 +152,6 @@ namespace ShoppingList
 			if (_changed && _autoSave)
 			{
 				Save();
-				_changed = false;
 			}
 		}
 
@@ -475,14 +474,14 @@ namespace ShoppingList
 			try
 			{
 				xmlDoc.Save(_path);
+				_changed = false;
 			}
 			catch (Exception e)
 			{
-				// A failed write is only logged, yet _changed is still cleared below, so
-				// checkAutoSave will not try again until the next edit.
+				// A failed write is only logged; _changed stays set, so the changes are saved
+				// again by checkAutoSave and asked about on exit.
 				Console.WriteLine(e.Message);
 			}
-			_changed = false;
 		}
 
 		public static void About()

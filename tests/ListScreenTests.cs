@@ -101,6 +101,22 @@ namespace ShoppingList.Tests
         }
 
         [Fact]
+        public void ADeletedCategoryIsSavedByAutoSaveOnBack()
+        {
+            MainWin main = App.Start();
+            ShopingData._autoSave = true;
+            ShopingData.addCategory("Dairy");
+            ShopingData.Save();
+            Ui.Drive(() => App.Press(main, "categoriesBtn"), Ui.On<Categories>(f =>
+            {
+                Ui.Tap(Ui.List(f), Ui.Rows<CheckItem>(Ui.List(f)).Single(r => r.Text == "Dairy"));
+                Ui.Menu(f, "menuDelete");
+                Ui.Menu(f, "menuBack");
+            }));
+            Assert.DoesNotContain("Dairy", File.ReadAllText(App.PathOf("ShoppingList.xml")));
+        }
+
+        [Fact]
         public void SmsRecipientsAddEditDeleteAndTakeOneFromThePhonebook()
         {
             MainWin main = App.Start();

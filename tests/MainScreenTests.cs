@@ -193,5 +193,24 @@ namespace ShoppingList.Tests
             Assert.True(main.IsDisposed);
             Assert.Contains("Weekend", File.ReadAllText(App.PathOf("ShoppingList.xml")));
         }
+
+        [Fact]
+        public void AnAutoSaveThatCannotWriteTheFileLeavesTheChangesToAskAboutOnExit()
+        {
+            MainWin main = App.Start();
+            Directory.CreateDirectory(App.PathOf("ShoppingList.xml"));
+            try
+            {
+                ShopingData._autoSave = true;
+                ShopingData.addList("Weekend");
+                string header = null;
+                Ui.Drive(() => Ui.Menu(main, "menuExit"), Ui.Box(seen => header = seen, MyMessageBox.Result.RightButton));
+                Assert.Equal("Save changes||Do you want to save your changes?", header);
+            }
+            finally
+            {
+                Directory.Delete(App.PathOf("ShoppingList.xml"));
+            }
+        }
     }
 }
