@@ -82,7 +82,6 @@ namespace ShoppingList
 			// with a 90-pixel label gives a 150-pixel box.
 			pathText.Width = this.Width - pathLabel.Width;
 			pathText._inputPanel = inputPanel1;
-			pathText.Text = ShopingData._exportFile;
 			this.sliderList1.Location = new System.Drawing.Point(0, pathText.Bottom);
 			this.sliderList1.Height = this.ClientSize.Height - pathText.Bottom;
 			this.sliderList1.Width = this.Width;
@@ -132,8 +131,9 @@ namespace ShoppingList
 			sendOnlyChecked.OnItemChecked += new ItemChecked(this.sendOnlyCheckedSMS_OnItemChecked);
 
 			this.sliderList1.EndUpdate();
-			// This has to run after the header, label and box exist. Here it also fills the box
-			// from ShopingData._exportFile.
+			// The box is filled once, here, so a layout on rotation keeps a path being typed.
+			pathText.Text = ShopingData._exportFile;
+			// This has to run after the header, label and box exist.
 			PositionControls();
 		}
 

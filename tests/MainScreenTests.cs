@@ -142,6 +142,7 @@ namespace ShoppingList.Tests
                 foreach (CheckItem toggle in Ui.Rows<CheckItem>(Ui.List(options)))
                     Ui.Tap(Ui.List(options), toggle, 10);
                 Ui.Get<MyManilaTextBox>(options, "pathText").Text = "/tmp/out.txt";
+                Ui.Rotate(options);
                 Ui.Menu(options, "menuBack");
             }));
             Assert.True(ShopingData._autoSave);

@@ -150,6 +150,15 @@ namespace ShoppingList.Tests
             Get<MenuItem>(form, field).PerformClick();
         }
 
+        /// <summary>
+        /// Turns the screen under the form, as the phone does when it is rotated.
+        /// </summary>
+        public static void Rotate(Form form)
+        {
+            form.GetType().GetField("_orientation", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Microsoft.WindowsCE.Forms.ScreenOrientation.Angle90);
+            Invoke(form, "OnResize", EventArgs.Empty);
+        }
+
         public static void Click(Control control)
         {
             Invoke(control, "OnClick", EventArgs.Empty);
