@@ -90,8 +90,11 @@ namespace ShoppingList
 		private void CreateListFromData()
 		{
 			// Sorting comes before the indices are assigned, so dataIndex always follows the
-			// sorted order. Any change to savedLists needs a rebuild here.
+			// sorted order. Any change to savedLists needs a rebuild here. The hidden list is
+			// found again after the sort, since a new list may sort before it.
+			ShopingData.SavedList hidden = this.hide_item_idx >= 0 ? ShopingData.savedLists[this.hide_item_idx] : null;
 			ShopingData.savedLists.Sort();
+			if(hidden != null) this.hide_item_idx = ShopingData.savedLists.IndexOf(hidden);
 			this.sliderList1.Clear();
 			this.sliderList1.BeginUpdate();
 			for(int i=0;i<ShopingData.savedLists.Count;i++)
@@ -131,12 +134,14 @@ namespace ShoppingList
             MyPanelCehckedItem pObj = (MyPanelCehckedItem)Item;
             int selectedListIdx = pObj.dataIndex;
             // The list opens modally and the rows are rebuilt afterwards, since its count or the
-            // sort order may have changed.
+            // sort order may have changed; a list chosen for renaming is found again afterwards.
+            ShopingData.SavedList edited = this._selectedItemIndex != -1 ? ShopingData.savedLists[this._selectedItemIndex] : null;
             ShopingList f = new ShopingList(selectedListIdx);
             f._title = ShopingData.savedLists[selectedListIdx].name;
             f.Activate();
             f.ShowDialog();
             f.Dispose();
+            if (edited != null) this._selectedItemIndex = ShopingData.savedLists.IndexOf(edited);
             this.CreateListFromData();
         }
 

@@ -570,6 +570,8 @@ private void CreateListFromData()
             dlg.hide_item_idx = _itemIdx;
             dlg.Activate();
             dlg.ShowDialog();
+            // A list added in the picker may sort before this one; the picker keeps its index.
+            _itemIdx = dlg.hide_item_idx;
             // A negative selectedList means the dialog was left without choosing a list, and
             // nothing is copied.
             if ( dlg.selectedList >= 0 )

@@ -52,6 +52,41 @@ namespace ShoppingList.Tests
         }
 
         [Fact]
+        public void AListAddedInTheCopyPickerKeepsTheOpenListHiddenAndTheRenameOnItsList()
+        {
+            MainWin main = App.Start();
+            ShopingData.addList("Weekend");
+            ShopingData.addItem(ShopingData.savedLists[1].itemsList, "Milk", "Dairy", "");
+            string[] offered = null;
+            Ui.Drive(() => App.Press(main, "savedListsBtn"),
+                Ui.On<SelectNamedList>(f =>
+                {
+                    Ui.Tap(Ui.List(f), Headline(Ui.List(f), "Weekend"), 10);
+                    Ui.Menu(f, "menuEdit");
+                    Ui.Tap(Ui.List(f), Headline(Ui.List(f), "Weekend"), Ui.List(f).Width - 10);
+                    Ui.Get<MyManilaTextBox>(f, "txtAddItem").Text = "Weekly";
+                    Ui.Press(Ui.Get<PictureButton>(f, "btnAddItem"));
+                    Ui.Menu(f, "menuBack");
+                }),
+                Ui.On<ShopingList>(list =>
+                {
+                    Ui.Menu(list, "menuSelectAll");
+                    Ui.Menu(list, "menuCopyToList");
+                    Ui.Menu(list, "menuBack");
+                }),
+                Ui.On<SelectNamedList>(picker =>
+                {
+                    Ui.Get<MyManilaTextBox>(picker, "txtAddItem").Text = "Party";
+                    Ui.Press(Ui.Get<PictureButton>(picker, "btnAddItem"));
+                    offered = Ui.Rows<HeadlineCheckItem>(Ui.List(picker)).Select(r => r.HeadlineText).ToArray();
+                    Ui.Tap(Ui.List(picker), Headline(Ui.List(picker), "Party"));
+                }));
+            Assert.Equal(new[] { "Shopping List", "Party" }, offered);
+            Assert.Equal(new[] { "Shopping List", "Party", "Weekly" }, ShopingData.savedLists.Select(l => l.name));
+            Assert.Equal("Milk", ShopingData.savedLists[1].itemsList.Single().name);
+        }
+
+        [Fact]
         public void DeletingAListWithItemsAsksFirst()
         {
             MainWin main = App.Start();
