@@ -68,6 +68,8 @@ namespace ShoppingList.Tests
 
             File.WriteAllText(file, "A=1\n[common]\n");
             Assert.False(new IniFile(file).Load());
+            Assert.False(new IniFile(file).Merge(file));
+            new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
             Assert.True(new IniFile(file + ".missing").Load());
             File.Delete(file);
         }

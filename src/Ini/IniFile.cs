@@ -65,10 +65,11 @@ namespace Ini
 			if (!Exists(_FileName))
 				return true;
 			// Any failure, such as a duplicate section or a key before the first section, returns
-			// false. Sections read before the failure stay loaded.
+			// false. Sections read before the failure stay loaded, and the file is closed.
+			StreamReader sr = null;
 			try
 			{
-				StreamReader sr = new StreamReader(_FileName);
+				sr = new StreamReader(_FileName);
 				string line;
 				string currentSection = "";
 				// Lines that start with '#' or are blank are skipped. The '#' test is made before
@@ -98,6 +99,10 @@ namespace Ini
 			{
 				return false;
 			}
+			finally
+			{
+				if (sr != null) sr.Dispose();
+			}
 		}
 
 		/// <summary>
@@ -110,9 +115,10 @@ namespace Ini
 		{
 			if (!Exists(fileName))
 				return true;
+			StreamReader sr = null;
 			try
 			{
-				StreamReader sr = new StreamReader(fileName);
+				sr = new StreamReader(fileName);
 				string line;
 				string currentSection = "";
 				while (sr.Peek() != -1)
@@ -172,6 +178,10 @@ namespace Ini
 			{
 				Console.WriteLine(exp.Message);
 				return false;
+			}
+			finally
+			{
+				if (sr != null) sr.Dispose();
 			}
 		}
 
