@@ -55,9 +55,9 @@ namespace ShoppingList
                 }
 
 
-                for (int i = 0; i < widthInBytes * bounds.Height; i += 3)
+                for (int i = 0; i < bounds.Width * bounds.Height; i++)
                 {
-                    PixelData* data = (PixelData*)(imagePointer + i);
+                    PixelData* data = (PixelData*)(imagePointer + (i / bounds.Width) * widthInBytes + (i % bounds.Width) * 3);
 
                     data->Red = (byte)Math.Round(Math.Min((decimal)data->Red * Percent, 255));
                     data->Green = (byte)Math.Round(Math.Min((decimal)data->Green * Percent, 255));

@@ -907,10 +907,12 @@ namespace ShoppingList
             {
                 if (SkinSupport._useFontShadow)
                 {
-                    e.Graphics.DrawString(text, Font, new SolidBrush(SkinSupport._fontShadowColor), (ClientSize.Width - size.Width) / 2 + 1, (ClientSize.Height - size.Height) / 2 + 1 + hOffset);
+                    using (SolidBrush shadow = new SolidBrush(SkinSupport._fontShadowColor))
+                        e.Graphics.DrawString(text, Font, shadow, (ClientSize.Width - size.Width) / 2 + 1, (ClientSize.Height - size.Height) / 2 + 1 + hOffset);
                 }
 
-                e.Graphics.DrawString(text, Font, new SolidBrush(ForeColor), (ClientSize.Width - size.Width) / 2, (ClientSize.Height - size.Height) / 2 + hOffset);
+                using (SolidBrush brush = new SolidBrush(ForeColor))
+                    e.Graphics.DrawString(text, Font, brush, (ClientSize.Width - size.Width) / 2, (ClientSize.Height - size.Height) / 2 + hOffset);
             }
 
             protected override void OnPaint(PaintEventArgs e)
@@ -977,7 +979,7 @@ namespace ShoppingList
         }
 
         /// <summary>
-        /// After a skin is picked, it is stored and marked as a change, loaded, and the start
+        /// After a skin is picked, it is loaded, then stored and marked as a change, and the start
         /// screen is rebuilt through MainWin_Load. An empty selection leaves everything as it was,
         /// and errors are swallowed.
         /// </summary>
@@ -996,10 +998,10 @@ namespace ShoppingList
                 Cursor.Current = Cursors.WaitCursor;
                 try
                 {
+                    SkinSupport.LoadSkin(hSkin);
+
                     ShopingData._skinName = hSkin;
                     ShopingData._changed = true;
-
-                    SkinSupport.LoadSkin(hSkin);
 
                     MainWin_Load(sender, e);
                 }

@@ -36,6 +36,7 @@ namespace ShoppingList
 				 {
 					 components.Dispose();
 				 }
+				 if (scrn != null) scrn.Dispose();
 			 }
 			 base.Dispose( disposing );
 		 }

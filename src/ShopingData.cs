@@ -47,7 +47,8 @@ namespace ShoppingList
 			{
 				// Items sort by category, then name, ignoring case, so items of one category stay
 				// together.
-				return String.Compare(this.category+this.name, obj.category+obj.name, true);
+				int byCategory = String.Compare(this.category, obj.category, true);
+				return byCategory != 0 ? byCategory : String.Compare(this.name, obj.name, true);
 			}
 
 		}

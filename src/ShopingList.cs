@@ -665,6 +665,9 @@ private void CreateListFromData()
             {
                 if (!multi)
                 {
+                    // A multi-edit begun before is left, so Add edits this one item.
+                    _multiEdit = false;
+                    txtAddItem.Enabled = true;
                     txtAddItem.textBox.Text = _itemsList[_selectedItemIndex].name;
                     txtCount.textBox.Text = _itemsList[_selectedItemIndex].count;
                     btnCategory.Text = _itemsList[_selectedItemIndex].category;

@@ -406,6 +406,7 @@ namespace ShoppingList
 			else
 				manilaHeader.Text			= MainWin._ini["common"]["SMS_RECIPIENT"];
 
+			if(btnAddItem1 != null) btnAddItem1.Dispose();
 			btnAddItem1						= new PictureButton();	
 			btnAddItem1.Parent				= this;	
 			btnAddItem1.BackgroundImage		= MainWin._btnAddUp;	

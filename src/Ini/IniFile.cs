@@ -273,7 +273,7 @@ namespace Ini
 		public string[] GetSections()
 		{
 			string[] sections = new string[this.Count];
-			byte i = 0;
+			int i = 0;
 			foreach (KeyValuePair<string, IniSection> kvp in this)
 			{
 				sections[i] = kvp.Key;

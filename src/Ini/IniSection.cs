@@ -33,9 +33,7 @@ namespace Ini
 		{
 			string[] keys = new string[this.Count];
 
-			// The byte counter limits this to 255 keys; a larger section would wrap the index and
-			// overwrite earlier entries.
-			byte i = 0;
+			int i = 0;
 			foreach (KeyValuePair<string, string> key in this)
 			{
 				keys[i] = key.Key;
