@@ -92,7 +92,7 @@ namespace ShoppingList
             this.menuMenu.MenuItems.Add(this.menuEdit);
             this.menuMenu.MenuItems.Add(this.menuAbout);
             this.menuMenu.Text = "Menu";
-            this.menuMenu.Click += new System.EventHandler(this.menuList_Click);
+            this.menuMenu.Click += new System.EventHandler(this.menuMenu_Click);
 
 
             this.menuDelete.Text = "Delete items";
@@ -172,8 +172,8 @@ namespace ShoppingList
                 _doCheckList = true;
             }
             _orientation = Microsoft.WindowsCE.Forms.SystemSettings.ScreenOrientation;
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.ShopingList_Closing);
-            this.Resize += new EventHandler(this.ShopingList_Resize);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.Categories_Closing);
+            this.Resize += new EventHandler(this.Categories_Resize);
             this.InitializeComponent();
 
             this.manilaHeader = new MyManilaHeader();
@@ -278,13 +278,13 @@ namespace ShoppingList
 
         #endregion //private void CreateListFromData()
 
-        #region public void ShopingList_Closing(object sender, CancelEventArgs cArgs)
+        #region public void Categories_Closing(object sender, CancelEventArgs cArgs)
 
         /// <summary>
         /// Runs on Closing; disposes the controls built outside InitializeComponent. btnAddItem is
         /// created in Load, so closing before Load has run would hit a null here.
         /// </summary>
-        public void ShopingList_Closing(object sender, CancelEventArgs cArgs)
+        public void Categories_Closing(object sender, CancelEventArgs cArgs)
         {
             this.btnAddItem.Dispose();
 
@@ -309,7 +309,7 @@ namespace ShoppingList
 
 
         }
-        #endregion //public void ShopingList_Closing(object sender, CancelEventArgs cArgs)
+        #endregion //public void Categories_Closing(object sender, CancelEventArgs cArgs)
 
         #region public void PositionControls()
 
@@ -394,7 +394,7 @@ namespace ShoppingList
         /// <summary>
         /// Relayout only when the screen orientation has actually changed, not on every resize.
         /// </summary>
-        private void ShopingList_Resize(object sender, EventArgs e)
+        private void Categories_Resize(object sender, EventArgs e)
         {
             if (Microsoft.WindowsCE.Forms.SystemSettings.ScreenOrientation != _orientation)
             {
@@ -479,7 +479,7 @@ namespace ShoppingList
 
 
 
-        private void menuList_Click(object sender, EventArgs e)
+        private void menuMenu_Click(object sender, EventArgs e)
         {
 
         }

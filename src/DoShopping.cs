@@ -67,7 +67,7 @@ namespace ShoppingList
             // menuBack
             // 
             menuBack.Text = "Back";
-            menuBack.Click += new EventHandler(menuItem1_Click);
+            menuBack.Click += new EventHandler(menuBack_Click);
             // 
             // menuMenu
             // 
@@ -93,7 +93,7 @@ namespace ShoppingList
             // menuSave
             // 
             menuSave.Text = "Save Changes";
-            menuSave.Click += new EventHandler(menuItem4_Click);
+            menuSave.Click += new EventHandler(menuSave_Click);
             // 
             // menuDeleteItems
             // 
@@ -119,7 +119,7 @@ namespace ShoppingList
             // menuAbout
             // 
             menuAbout.Text = "About";
-            menuAbout.Click += new EventHandler(menuItem3_Click);
+            menuAbout.Click += new EventHandler(menuAbout_Click);
             // 
             // sliderList1
             // 
@@ -159,8 +159,8 @@ namespace ShoppingList
             _itemsList.Sort();
             _hideChecked = ShopingData._hideChecked;
             _orientation = Microsoft.WindowsCE.Forms.SystemSettings.ScreenOrientation;
-            this.Closing += new CancelEventHandler(ShopingList_Closing);
-            this.Resize += new EventHandler(ShopingList_Resize);
+            this.Closing += new CancelEventHandler(DoShopping_Closing);
+            this.Resize += new EventHandler(DoShopping_Resize);
             // The header is created here but is only added to Controls and laid out in
             // DoShopping_Load.
             manilaHeader1 = new MyManilaHeader();
@@ -247,13 +247,13 @@ namespace ShoppingList
             }
         }
 
-        public void ShopingList_Closing(Object sender, CancelEventArgs cArgs)
+        public void DoShopping_Closing(Object sender, CancelEventArgs cArgs)
         {
             manilaHeader1.Dispose();
             _itemsList = null;
         }
 
-        private void ShopingList_Resize(object sender, EventArgs e)
+        private void DoShopping_Resize(object sender, EventArgs e)
         {
             // Resize also fires for reasons other than rotation, so controls are moved only when
             // the orientation really changed.
@@ -301,19 +301,19 @@ namespace ShoppingList
             CreateListFromData();
         }
         #region MenuEvents
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void menuBack_Click(object sender, EventArgs e)
         {
             // Back to main menu
             ShopingData.checkAutoSave();
             this.Close();
         }
 
-        private void menuItem3_Click(object sender, EventArgs e)
+        private void menuAbout_Click(object sender, EventArgs e)
         {
             ShopingData.About();
         }
 
-        private void menuItem4_Click(object sender, EventArgs e)
+        private void menuSave_Click(object sender, EventArgs e)
         {
             ShopingData.Save();
         }

@@ -179,7 +179,7 @@ namespace ShoppingList
             _baseDir = Path.GetDirectoryName(asm1.ManifestModule.FullyQualifiedName);
 
             _orientation = SystemSettings.ScreenOrientation;
-            this.Resize += new EventHandler(ShopingList_Resize);
+            this.Resize += new EventHandler(MainWin_Resize);
 
             // ShopingData is constructed before the language and skin are chosen. The static
             // _userSetLanguage and _skinName are read only after this line, and it also lets
@@ -255,7 +255,7 @@ namespace ShoppingList
         /// Resize events also fire without a rotation. The screen is rebuilt only when the
         /// orientation really changed, and the stored value is updated first.
         /// </summary>
-        void ShopingList_Resize(object sender, EventArgs e)
+        void MainWin_Resize(object sender, EventArgs e)
         {
             if (SystemSettings.ScreenOrientation != _orientation)
             {
@@ -269,7 +269,7 @@ namespace ShoppingList
         /// Exit handler. checkAutoSave runs before _changed is tested, and the save prompt appears
         /// only when changes remain. The left button saves; the other button exits without saving.
         /// </summary>
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void menuExit_Click(object sender, EventArgs e)
         {
             ShopingData.checkAutoSave();
 
@@ -1057,7 +1057,7 @@ namespace ShoppingList
             // menuExit
             // 
             this.menuExit.Text = "Exit";
-            this.menuExit.Click += new System.EventHandler(this.menuItem1_Click);
+            this.menuExit.Click += new System.EventHandler(this.menuExit_Click);
             // 
             // menuOptions
             // 

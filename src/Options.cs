@@ -27,14 +27,14 @@ namespace ShoppingList
 		private System.ComponentModel.IContainer components;
 
 		/// <summary>
-		/// The controls created by hand below are disposed in ShopingList_Closing, not by
+		/// The controls created by hand below are disposed in Options_Closing, not by
 		/// components.
 		/// </summary>
 		public Options()
 		{
 			_orientation = Microsoft.WindowsCE.Forms.SystemSettings.ScreenOrientation;
-			Closing += new CancelEventHandler(ShopingList_Closing);
-			Resize += new EventHandler(ShopingList_Resize);
+			Closing += new CancelEventHandler(Options_Closing);
+			Resize += new EventHandler(Options_Resize);
 
 			InitializeComponent();
 			this.manilaHeader1 = new MyManilaHeader();
@@ -53,7 +53,7 @@ namespace ShoppingList
 			
 			ControlHostItem cpi = new ControlHostItem(this.sliderList1);
 		}
-		public void ShopingList_Closing(object sender, CancelEventArgs cArgs)
+		public void Options_Closing(object sender, CancelEventArgs cArgs)
 		{
 			this.manilaHeader1.Dispose();
 			this.pathLabel.Dispose();
@@ -159,7 +159,7 @@ namespace ShoppingList
 		/// <summary>
 		/// Unlike Settings, only the layout is redone on rotation. The toggle items are kept.
 		/// </summary>
-		private void ShopingList_Resize(object sender, EventArgs e)
+		private void Options_Resize(object sender, EventArgs e)
 		{
 			if (SystemSettings.ScreenOrientation != _orientation)
 			{

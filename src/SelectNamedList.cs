@@ -47,7 +47,7 @@ namespace ShoppingList
 
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.MenuItem menuBack;
-		private System.Windows.Forms.MenuItem menuSave1;
+		private System.Windows.Forms.MenuItem menuSave;
 		private System.Windows.Forms.MenuItem menuAbout;
 		private System.Windows.Forms.MenuItem menuMenu;
 		private System.Windows.Forms.MainMenu mainMenu1;
@@ -67,8 +67,8 @@ namespace ShoppingList
 			if(enableEdit){this._doCheckList = true;}
 			
 			_orientation = SystemSettings.ScreenOrientation;
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.ShopingList_Closing);
-			this.Resize += new EventHandler(ShopingList_Resize);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.SelectNamedList_Closing);
+			this.Resize += new EventHandler(SelectNamedList_Resize);
 			InitializeComponent();
 			this.manilaHeader = new MyManilaHeader();
 			this.manilaHeader.Parent = this;
@@ -159,7 +159,7 @@ namespace ShoppingList
 			}
 		}
 
-		public void ShopingList_Closing(object sender, CancelEventArgs cArgs) 
+		public void SelectNamedList_Closing(object sender, CancelEventArgs cArgs) 
 		{ 
 			this.manilaHeader.Dispose();
 			this.txtAddItem.Dispose();
@@ -203,7 +203,7 @@ namespace ShoppingList
 			this.menuBack.Text = MainWin._ini["menu"]["BACK"];
 			this.menuMenu.Text = MainWin._ini["menu"]["MENU"];
 			this.menuAbout.Text = MainWin._ini["menu"]["ABOUT"];
-			this.menuSave1.Text = MainWin._ini["menu"]["SAVE"];
+			this.menuSave.Text = MainWin._ini["menu"]["SAVE"];
 			if(this._doCheckList)
 			{
 				this.menuCheck.Text = MainWin._ini["menu"]["CHECK"];
@@ -226,7 +226,7 @@ namespace ShoppingList
 			this.CreateListFromData();
 		}
 
-		private void ShopingList_Resize(object sender, EventArgs e)
+		private void SelectNamedList_Resize(object sender, EventArgs e)
 		{
 			// Layout is redone only when the orientation really changes, not on every resize.
 			if(SystemSettings.ScreenOrientation != this._orientation)
@@ -404,7 +404,7 @@ namespace ShoppingList
 			ShopingData.About();
 		}
 
-		private void menuSave1_Click(object sender, System.EventArgs e)
+		private void menuSave_Click(object sender, System.EventArgs e)
 		{
 			ShopingData.Save();
 		}
@@ -425,7 +425,7 @@ namespace ShoppingList
 		{
 			this.components = new System.ComponentModel.Container();
 			this.menuBack = new System.Windows.Forms.MenuItem();
-			this.menuSave1 = new System.Windows.Forms.MenuItem();
+			this.menuSave = new System.Windows.Forms.MenuItem();
 			this.menuAbout = new System.Windows.Forms.MenuItem();
 			this.menuMenu = new System.Windows.Forms.MenuItem();
 			this.menuDeleteItems = new System.Windows.Forms.MenuItem();
@@ -443,10 +443,10 @@ namespace ShoppingList
 			this.menuBack.Text = "Back";
 			this.menuBack.Click += new System.EventHandler(this.menuBack_Click);
 			// 
-			// menuSave1
+			// menuSave
 			// 
-			this.menuSave1.Text = "Save changes";
-			this.menuSave1.Click += new System.EventHandler(this.menuSave1_Click);
+			this.menuSave.Text = "Save changes";
+			this.menuSave.Click += new System.EventHandler(this.menuSave_Click);
 			// 
 			// menuAbout
 			// 
@@ -457,7 +457,7 @@ namespace ShoppingList
 			// 
 			this.menuMenu.MenuItems.Add(this.menuDeleteItems);
 			this.menuMenu.MenuItems.Add(this.menuCheck);
-			this.menuMenu.MenuItems.Add(this.menuSave1);
+			this.menuMenu.MenuItems.Add(this.menuSave);
 			this.menuMenu.MenuItems.Add(this.menuEdit);
 			this.menuMenu.MenuItems.Add(this.menuAbout);
 			this.menuMenu.Text = "Menu";

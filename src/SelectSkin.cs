@@ -125,8 +125,8 @@ namespace ShoppingList
 		{
 			_selectedSkin					= "";
 			_orientation					= SystemSettings.ScreenOrientation;
-			this.Closing					+= new System.ComponentModel.CancelEventHandler(ShopingList_Closing);
-			this.Resize						+= new System.EventHandler(ShopingList_Resize);
+			this.Closing					+= new System.ComponentModel.CancelEventHandler(SelectSkin_Closing);
+			this.Resize						+= new System.EventHandler(SelectSkin_Resize);
 
 			InitializeComponent();
 
@@ -136,7 +136,7 @@ namespace ShoppingList
 			manilaHeader1.Font				= MainWin._headerFont;
 		}
 
-		public void ShopingList_Closing(object sender, System.ComponentModel.CancelEventArgs cArgs)
+		public void SelectSkin_Closing(object sender, System.ComponentModel.CancelEventArgs cArgs)
 		{
 			this.manilaHeader1.Dispose();
 			this.manilaHeader1				= null;
@@ -289,7 +289,7 @@ namespace ShoppingList
 		/// <summary>
 		/// Only a real orientation change reloads the skins and the layout.
 		/// </summary>
-		private void ShopingList_Resize(object sender, EventArgs e)
+		private void SelectSkin_Resize(object sender, EventArgs e)
 		{
 			if(SystemSettings.ScreenOrientation != this._orientation)
 			{

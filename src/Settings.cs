@@ -33,8 +33,8 @@ namespace ShoppingList
 			_orientation = Microsoft.WindowsCE.Forms.SystemSettings.ScreenOrientation;
 			// These handlers are attached before InitializeComponent. The Closing handler attached
 			// at the end of the constructor also runs, and it disposes the header.
-			Closing += new CancelEventHandler(ShopingList_Closing);
-			Resize += new EventHandler(ShopingList_Resize);
+			Closing += new CancelEventHandler(ClearLangFiles);
+			Resize += new EventHandler(Settings_Resize);
 
 			//
 			// Required for Windows Form Designer support
@@ -56,7 +56,7 @@ namespace ShoppingList
 			this.manilaHeader1 = null;
 		}
 
-		public void ShopingList_Closing(object sender, CancelEventArgs cArgs)
+		public void ClearLangFiles(object sender, CancelEventArgs cArgs)
 		{
 			_dirs = null;
 		}
@@ -154,7 +154,7 @@ namespace ShoppingList
 		/// Resize also fires for other size changes. The list is rebuilt only when the orientation
 		/// has really changed.
 		/// </summary>
-		private void ShopingList_Resize(object sender, EventArgs e)
+		private void Settings_Resize(object sender, EventArgs e)
 		{
 			if (SystemSettings.ScreenOrientation != _orientation)
 			{

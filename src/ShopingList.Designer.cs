@@ -77,7 +77,7 @@ namespace ShoppingList
             // menuBack
             // 
             this.menuBack.Text = "Back";
-            this.menuBack.Click += new System.EventHandler(this.menuItem1_Click);
+            this.menuBack.Click += new System.EventHandler(this.menuBack_Click);
             // 
             // menuMenu
             // 
@@ -89,7 +89,7 @@ namespace ShoppingList
             this.menuMenu.MenuItems.Add(this.menuSave);
             this.menuMenu.MenuItems.Add(this.menuAbout);
             this.menuMenu.Text = "Menu";
-            this.menuMenu.Click += new System.EventHandler(this.menuItem2_Click);
+            this.menuMenu.Click += new System.EventHandler(this.menuMenu_Click);
             // 
             // menuCopyToList
             // 
@@ -130,7 +130,7 @@ namespace ShoppingList
             // menuAbout
             // 
             this.menuAbout.Text = "About";
-            this.menuAbout.Click += new System.EventHandler(this.menuItem3_Click);
+            this.menuAbout.Click += new System.EventHandler(this.menuAbout_Click);
             // 
             // button1
             // 

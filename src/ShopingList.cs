@@ -323,7 +323,7 @@ private void CreateListFromData()
         }
        
 
-        private void menuItem2_Click(object sender, EventArgs e)
+        private void menuMenu_Click(object sender, EventArgs e)
         {
 
         }
@@ -347,7 +347,7 @@ private void CreateListFromData()
 
         }
 
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void menuBack_Click(object sender, EventArgs e)
         {
             // Moving focus to the list first ends any text-box input before the autosave check
             // runs and the form closes.
@@ -526,7 +526,7 @@ private void CreateListFromData()
         {
         }
 
-        private void menuItem3_Click(object sender, EventArgs e)
+        private void menuAbout_Click(object sender, EventArgs e)
         {
             ShopingData.About();
         }

@@ -222,8 +222,8 @@ namespace ShoppingList
 			}
 
 			_orientation					= SystemSettings.ScreenOrientation;
-			this.Closing					+= new System.ComponentModel.CancelEventHandler(ShopingList_Closing);
-			this.Resize						+= new System.EventHandler(ShopingList_Resize);
+			this.Closing					+= new System.ComponentModel.CancelEventHandler(SMSTarget_Closing);
+			this.Resize						+= new System.EventHandler(SMSTarget_Resize);
 
 			//
 			// Required for Windows Form Designer support
@@ -333,7 +333,7 @@ namespace ShoppingList
 		/// btnAddItem1 is created in SMSTarget_Load, so disposing it here relies on Load having
 		/// run.
 		/// </summary>
-		public void ShopingList_Closing(object sender, System.ComponentModel.CancelEventArgs cArgs)
+		public void SMSTarget_Closing(object sender, System.ComponentModel.CancelEventArgs cArgs)
 		{
 			this.btnAddItem1.Dispose();
 
@@ -451,7 +451,7 @@ namespace ShoppingList
 		/// <summary>
 		/// Only a real orientation change rebuilds the layout. Other resizes are ignored.
 		/// </summary>
-		private void ShopingList_Resize(object sender, EventArgs e)
+		private void SMSTarget_Resize(object sender, EventArgs e)
 		{
 			if(SystemSettings.ScreenOrientation != this._orientation)
 			{
