@@ -21,8 +21,8 @@ namespace ShoppingList
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            int _width = 4; 
-            int _topMargin = 4;
+            int _leftMargin = 4; 
+            int _rightMargin = 4;
 
             SizeF psize; 
             StringFormat format;
@@ -40,7 +40,7 @@ namespace ShoppingList
             format.Alignment = alignment;
             myBrushB = new SolidBrush(this.ForeColor);
             // Text box starts 4 px in from the left and ends 4 px short of the right edge.
-            _textRectangle = new Rectangle(_width, iTop, (this.Width - _width - _topMargin), (int)psize.Height);
+            _textRectangle = new Rectangle(_leftMargin, iTop, (this.Width - _leftMargin - _rightMargin), (int)psize.Height);
             e.Graphics.DrawString(this.Text, this.Font, myBrushB, _textRectangle, format);
             format.Dispose();
             myBrushB.Dispose();

@@ -127,26 +127,26 @@ namespace ShoppingList
 		 /// </summary>
 		 public static Result MessageBoxShow(string Title, string Message, string CenterButtonText)
 		 {
-			 MyMessageBox foo = new MyMessageBox(1);
-			foo.manilaHeader1.Text = Title;
-			foo.textBox1.Text = Message;
-			foo.manilaButtonCenter.Text = CenterButtonText;
-			foo.Activate();
-			foo.ShowDialog();
-			foo.Dispose();
+			 MyMessageBox box = new MyMessageBox(1);
+			box.manilaHeader1.Text = Title;
+			box.textBox1.Text = Message;
+			box.manilaButtonCenter.Text = CenterButtonText;
+			box.Activate();
+			box.ShowDialog();
+			box.Dispose();
 			return retVal;
 		}
 
 		 public static Result MessageBoxShow(string Title, string Message, string LeftButtonText, string RightButtonText)
 		 {
-			 MyMessageBox foo = new MyMessageBox(2);
-			 foo.manilaHeader1.Text = Title;
-			 foo.textBox1.Text = Message;
-			 foo.manilaButtonLeft.Text = LeftButtonText;
-			 foo.manilaButtonRight.Text = RightButtonText;
-			 foo.Activate();
-			 foo.ShowDialog();
-			 foo.Dispose();
+			 MyMessageBox box = new MyMessageBox(2);
+			 box.manilaHeader1.Text = Title;
+			 box.textBox1.Text = Message;
+			 box.manilaButtonLeft.Text = LeftButtonText;
+			 box.manilaButtonRight.Text = RightButtonText;
+			 box.Activate();
+			 box.ShowDialog();
+			 box.Dispose();
 			 return retVal;
 		 }
 		 /// <summary>

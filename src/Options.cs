@@ -223,17 +223,17 @@ namespace ShoppingList
 			/// </summary>
 			public override void Paint(Graphics g, int Top, int Width)
 			{
-				int width = 3;
+				int gap = 3;
 				int indent = 0;
 
 				SizeF sz = g.MeasureString(Text, Font);
 
-				textBox.Location = new Point((int)sz.Width + (2 * width), 4);
-				textBox.Width = Width - (int)sz.Width - (2 * width);
+				textBox.Location = new Point((int)sz.Width + (2 * gap), 4);
+				textBox.Width = Width - (int)sz.Width - (2 * gap);
 
 				// The label rectangle starts half a text height below Top. Its height is the item
 				// height minus 9.
-				textRect = new Rectangle((2 * width) + indent, Top + (int)(sz.Height / 2), (int)sz.Width, height - 9);
+				textRect = new Rectangle((2 * gap) + indent, Top + (int)(sz.Height / 2), (int)sz.Width, height - 9);
 
 				base.Paint (g, Top, Width);
 				this.textBox.Refresh();

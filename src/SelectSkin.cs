@@ -278,8 +278,8 @@ namespace ShoppingList
 		/// </summary>
 		private void panelItem_OnItemChecked(ARBOControls.PPC.SliderList.IItem Item, bool Checked)
 		{
-			MyPanelItem user			= (MyPanelItem) Item;
-			this._selectedSkin			= skinList[user.dataIndex].fileName;
+			MyPanelItem item			= (MyPanelItem) Item;
+			this._selectedSkin			= skinList[item.dataIndex].fileName;
 
 			ShopingData.checkAutoSave();
 

@@ -20,7 +20,7 @@ namespace ShoppingList
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.MenuItem menuBack;
 		public List<Language> languageList = new System.Collections.Generic.List<Language>();
-		private string[] _dirs = null;
+		private string[] _langFiles = null;
 		public string _selectedLang = "";
 		private Microsoft.WindowsCE.Forms.ScreenOrientation _orientation;
 		private MyManilaHeader manilaHeader1;
@@ -58,7 +58,7 @@ namespace ShoppingList
 
 		public void ClearLangFiles(object sender, CancelEventArgs cArgs)
 		{
-			_dirs = null;
+			_langFiles = null;
 		}
 
 		private void Settings_Load(object sender, System.EventArgs e)
@@ -86,16 +86,16 @@ namespace ShoppingList
 			FileInfo _FileInfo = new FileInfo(_assembly.ManifestModule.FullyQualifiedName);
 			string path = Path.Combine(_FileInfo.DirectoryName, "lang");
 			// An empty folder gives an empty list with no items.
-			_dirs = Directory.GetFiles(path, "*.ini");
-			foreach (String dir in _dirs)
+			_langFiles = Directory.GetFiles(path, "*.ini");
+			foreach (String langFile in _langFiles)
 			{
-				Ini.IniFile _file = new Ini.IniFile(dir);
+				Ini.IniFile _file = new Ini.IniFile(langFile);
 				_file.Load();
 				// The display name comes from the "language" key and the credit from the
 				// "translatedBy" key, both in the [general] section.
 				Language _lang = new Language(_file["general"]["language"]);
 				_lang.translatedBy = _file["general"]["translatedBy"];
-				_lang.fileName = dir;
+				_lang.fileName = langFile;
 				languageList.Add(_lang);
 			}
 

@@ -212,7 +212,7 @@ namespace ShoppingList
 			XmlDocument xmlDoc;
 			XmlNode attr;
 			XmlElement docRoot, smsRoot, targetRoot;
-			XmlNodeList itemList, categoryNameList;
+			XmlNodeList listNodes, nodeList;
 			string generalStr;
 
 			// Create General Category
@@ -249,15 +249,15 @@ namespace ShoppingList
 				createEmptyDocument();
 				return false;
 			}
-			categoryNameList = xmlDoc.GetElementsByTagName("MyShoppingList");
-			if (categoryNameList.Count != 1)
+			nodeList = xmlDoc.GetElementsByTagName("MyShoppingList");
+			if (nodeList.Count != 1)
 			{
 				Console.WriteLine("This is an error we should have only one MyShoppingList");
 				createEmptyDocument();
 				return false;
 			}
 
-			docRoot = ((XmlElement)categoryNameList.Item(0));
+			docRoot = ((XmlElement)nodeList.Item(0));
 			attr = docRoot.Attributes.GetNamedItem("language");
 			if (null != attr)
 				ShopingData._userSetLanguage = attr.Value;
@@ -283,18 +283,18 @@ namespace ShoppingList
                 ShopingData._sendOnlyCheckedSMS = (attr.Value.Equals("T")) ? true : false;
 
 			// get available categories
-			categoryNameList = xmlDoc.GetElementsByTagName("CategoriesList");
-			if (categoryNameList.Count != 1)
+			nodeList = xmlDoc.GetElementsByTagName("CategoriesList");
+			if (nodeList.Count != 1)
 			{
 				Console.WriteLine("This is an error we should have only one CategoriesList");
 				createEmptyDocument();
 				return false;
 			}
-			docRoot = ((XmlElement)categoryNameList.Item(0));
-			categoryNameList = docRoot.GetElementsByTagName("Category");
-			for (int i=0; i < categoryNameList.Count; i++)
+			docRoot = ((XmlElement)nodeList.Item(0));
+			nodeList = docRoot.GetElementsByTagName("Category");
+			for (int i=0; i < nodeList.Count; i++)
 			{
-				attr = categoryNameList[i].Attributes.GetNamedItem("name");
+				attr = nodeList[i].Attributes.GetNamedItem("name");
 				// A Category element without a name attribute makes attr null and throws here.
 				// Items and SMS targets need their attributes in the same way.
 				cat = new Category(attr.Value);
@@ -302,31 +302,31 @@ namespace ShoppingList
 			}
 
 			// get available gsm user target
-			categoryNameList = xmlDoc.GetElementsByTagName("SMSTargetList");
-			if (categoryNameList.Count == 1)
+			nodeList = xmlDoc.GetElementsByTagName("SMSTargetList");
+			if (nodeList.Count == 1)
 			{
-				smsRoot = ((XmlElement)categoryNameList.Item(0));
-				categoryNameList = smsRoot.GetElementsByTagName("SMSTarget");
-				for (int i=0; i < categoryNameList.Count; i++)
+				smsRoot = ((XmlElement)nodeList.Item(0));
+				nodeList = smsRoot.GetElementsByTagName("SMSTarget");
+				for (int i=0; i < nodeList.Count; i++)
 				{
-					string name = categoryNameList[i].Attributes.GetNamedItem("name").Value;
-					string phone = categoryNameList[i].Attributes.GetNamedItem("phone").Value;
+					string name = nodeList[i].Attributes.GetNamedItem("name").Value;
+					string phone = nodeList[i].Attributes.GetNamedItem("phone").Value;
 					SMSUser user = new SMSUser(name, phone);
 					smsTargetList.Add(user);
 				}
 			}
 
 			// get available shopping lists
-			itemList = xmlDoc.GetElementsByTagName("ShoppingList");
-			if (itemList.Count <= 0)
+			listNodes = xmlDoc.GetElementsByTagName("ShoppingList");
+			if (listNodes.Count <= 0)
 			{
 				Console.WriteLine("Shopping list is empty");
 				createEmptyDocument();
 				return false;
 			}
-			for (int i = 0; i < itemList.Count; i++)
+			for (int i = 0; i < listNodes.Count; i++)
 			{
-				attr = itemList[i].Attributes.GetNamedItem("name");
+				attr = listNodes[i].Attributes.GetNamedItem("name");
 				SavedList shopingList = new SavedList(attr.Value);
 				// The first ShoppingList in the file becomes the unnamed default list, matching
 				// the order Save writes.
@@ -334,20 +334,20 @@ namespace ShoppingList
 					shopingList.isNamedList = false;	// for the general one -> hide
 				savedLists.Add(shopingList);
 
-				categoryNameList = ((XmlElement)itemList[i]).GetElementsByTagName("Item");
-				for (int j = 0; j < categoryNameList.Count; j++)
+				nodeList = ((XmlElement)listNodes[i]).GetElementsByTagName("Item");
+				for (int j = 0; j < nodeList.Count; j++)
 				{
 					Item item = new Item();
-					attr = categoryNameList[j].Attributes.GetNamedItem("text");
+					attr = nodeList[j].Attributes.GetNamedItem("text");
 					item.name = attr.Value;
-					attr = categoryNameList[j].Attributes.GetNamedItem("category");
+					attr = nodeList[j].Attributes.GetNamedItem("category");
 					item.category = attr.Value;
-					attr = categoryNameList[j].Attributes.GetNamedItem("count");
+					attr = nodeList[j].Attributes.GetNamedItem("count");
 					if (null == attr)
 						item.count = "";
 					else
 						item.count = attr.Value;
-					attr = categoryNameList[j].Attributes.GetNamedItem("checked");
+					attr = nodeList[j].Attributes.GetNamedItem("checked");
 					// Any value other than "T" counts as unchecked. A missing "checked" attribute
 					// throws, unlike "count", which defaults to empty.
 					item.isChecked = (attr.Value.Equals("T")) ? true : false;

@@ -57,7 +57,7 @@ namespace ShoppingList
 		private SliderList sliderList1;
 
 		private Microsoft.WindowsCE.Forms.InputPanel inputPanel1;
-		private PictureButton btnAddItem1;
+		private PictureButton btnAddItem;
 		#endregion initialize this controls
 
 		#region helper control
@@ -330,12 +330,12 @@ namespace ShoppingList
 		}
 
 		/// <summary>
-		/// btnAddItem1 is created in SMSTarget_Load, so disposing it here relies on Load having
+		/// btnAddItem is created in SMSTarget_Load, so disposing it here relies on Load having
 		/// run.
 		/// </summary>
 		public void SMSTarget_Closing(object sender, System.ComponentModel.CancelEventArgs cArgs)
 		{
-			this.btnAddItem1.Dispose();
+			this.btnAddItem.Dispose();
 
 			this.manilaHeader.Dispose();
 			this.txtName.Dispose();
@@ -372,23 +372,23 @@ namespace ShoppingList
 
 			// Heights below come from txtName and txtPhoneNumber, so those must be sized before
 			// the button and the list.
-			btnAddItem1.Width				= 60/MainWin._qvgaDevider;
-			btnAddItem1.Height				= txtName.Height;
-			btnAddItem1.Location			= new System.Drawing.Point(this.Width - btnAddItem1.Width,manilaHeader.Height + txtName.Height);
+			btnAddItem.Width				= 60/MainWin._qvgaDevider;
+			btnAddItem.Height				= txtName.Height;
+			btnAddItem.Location				= new System.Drawing.Point(this.Width - btnAddItem.Width,manilaHeader.Height + txtName.Height);
 
 			// PHONE (description)
 			labelNumber.Width				= labelName.Width;
 			labelNumber.Location			= new System.Drawing.Point(0,manilaHeader.Height + labelName.Height);
-			txtPhoneNumber.Width			= this.Width-(labelNumber.Width+btnAddItem1.Width);
+			txtPhoneNumber.Width			= this.Width-(labelNumber.Width+btnAddItem.Width);
 			txtPhoneNumber.Location			= new System.Drawing.Point(labelNumber.Width,manilaHeader.Height + txtName.Height);
 			labelNumber.Height				= txtPhoneNumber.Height;
 
-			btnAddItem1.Height				= txtPhoneNumber.Height;
+			btnAddItem.Height				= txtPhoneNumber.Height;
 
-			// The list starts under the header and the two input rows. btnAddItem1 has the number
+			// The list starts under the header and the two input rows. btnAddItem has the number
 			// row's height, so it stands in for that row.
-			sliderList1.Location			= new System.Drawing.Point(0, manilaHeader.Height + btnAddItem1.Height + txtName.Height);
-			sliderList1.Height				= this.ClientSize.Height-(manilaHeader.Height + btnAddItem1.Height + txtName.Height);
+			sliderList1.Location			= new System.Drawing.Point(0, manilaHeader.Height + btnAddItem.Height + txtName.Height);
+			sliderList1.Height				= this.ClientSize.Height-(manilaHeader.Height + btnAddItem.Height + txtName.Height);
 			sliderList1.Width				= this.Width;
 		}
 
@@ -406,12 +406,12 @@ namespace ShoppingList
 			else
 				manilaHeader.Text			= MainWin._ini["common"]["SMS_RECIPIENT"];
 
-			if(btnAddItem1 != null) btnAddItem1.Dispose();
-			btnAddItem1						= new PictureButton();	
-			btnAddItem1.Parent				= this;	
-			btnAddItem1.BackgroundImage		= MainWin._btnAddUp;	
-			btnAddItem1.PressedImage		= MainWin._btnAddDown;	
-			btnAddItem1.MouseUp				+= new MouseEventHandler(btnAddItem_Click);	
+			if(btnAddItem != null) btnAddItem.Dispose();
+			btnAddItem						= new PictureButton();	
+			btnAddItem.Parent				= this;	
+			btnAddItem.BackgroundImage		= MainWin._btnAddUp;	
+			btnAddItem.PressedImage			= MainWin._btnAddDown;	
+			btnAddItem.MouseUp				+= new MouseEventHandler(btnAddItem_Click);	
 
 			labelName.Text					= MainWin._ini["common"]["NAME"];
 			labelNumber.Text				= MainWin._ini["common"]["NUMBER"];
@@ -471,7 +471,7 @@ namespace ShoppingList
 
 		private void btnAddItem_Click(object sender, System.EventArgs e)
 		{
-			btnAddItem1.Focus();
+			btnAddItem.Focus();
 
 			// A name and a number are both required. An empty field shows a message and changes
 			// nothing.

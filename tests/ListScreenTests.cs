@@ -163,7 +163,7 @@ namespace ShoppingList.Tests
                     SliderList list = Ui.List(f);
                     MyManilaTextBox name = Ui.Get<MyManilaTextBox>(f, "txtName");
                     MyManilaTextBox number = Ui.Get<MyManilaTextBox>(f, "txtPhoneNumber");
-                    PictureButton add = Ui.Get<PictureButton>(f, "btnAddItem1");
+                    PictureButton add = Ui.Get<PictureButton>(f, "btnAddItem");
                     name.Text = "Ann";
                     Ui.Press(add);
                     number.Text = "555";
