@@ -320,7 +320,7 @@ namespace ShoppingList
 
 
             // Add button is 60 px divided by the resolution divider, e.g. 60 / 2 = 30 px.
-            this.btnAddItem.Width = (int)60 / MainWin._qvgaDevider;
+            this.btnAddItem.Width = 60 / MainWin._qvgaDevider;
             this.btnAddItem.Height = this.txtAddItem.Height;  //Textbox stretches on diffrent DPI
             this.btnAddItem.Location = new Point(this.Width - this.btnAddItem.Width, (this.manilaHeader.Height));
             this.txtAddItem.Width = this.Width - this.btnAddItem.Width;

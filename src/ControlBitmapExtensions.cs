@@ -59,9 +59,9 @@ namespace ShoppingList
                 {
                     PixelData* data = (PixelData*)(imagePointer + (i / bounds.Width) * widthInBytes + (i % bounds.Width) * 3);
 
-                    data->Red = (byte)Math.Round(Math.Min((decimal)data->Red * Percent, 255));
-                    data->Green = (byte)Math.Round(Math.Min((decimal)data->Green * Percent, 255));
-                    data->Blue = (byte)Math.Round(Math.Min((decimal)data->Blue * Percent, 255));
+                    data->Red = (byte)Math.Round(Math.Min(data->Red * Percent, 255));
+                    data->Green = (byte)Math.Round(Math.Min(data->Green * Percent, 255));
+                    data->Blue = (byte)Math.Round(Math.Min(data->Blue * Percent, 255));
                 }
             }
             temp.UnlockBits(bitmapData);

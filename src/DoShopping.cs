@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using ARBOControls.PPC.SliderList;
-using ShoppingList;
 
 namespace ShoppingList
 {
@@ -206,7 +205,7 @@ namespace ShoppingList
                     item = new MyItem(sliderList1);
                     item.Font = Font;
                     // Integer division, so a divider of 2 gives 30 and a divider of 7 gives 8.
-                    item.Height = 60 / (MainWin._qvgaDevider);
+                    item.Height = 60 / MainWin._qvgaDevider;
                     item.Background = MainWin._itemBG;
                     item.IconChecked = MainWin._checkOn;
                     item.IconUnchecked = MainWin._checkOff;

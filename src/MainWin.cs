@@ -89,7 +89,7 @@ namespace ShoppingList
             // A screen that is 240 pixels or less in either direction counts as QVGA. That sets
             // the divider to 2 and the "-qvga.png" suffix, so each resource below must exist in
             // both a normal and a "-qvga" variant.
-            if (rcScreen.Width <= 240 || Screen.PrimaryScreen.Bounds.Height <= 240)
+            if (rcScreen.Width <= 240 || rcScreen.Height <= 240)
             {
                 _qvgaDevider = 2;
                 _imagePosfix = "-qvga.png";
@@ -173,10 +173,9 @@ namespace ShoppingList
             imageStream = asm.GetManifestResourceStream("ShoppingList.Resources.EditList" + _imagePosfix);
             _editList = new Bitmap(imageStream);
 
-            Assembly asm1 = Assembly.GetExecutingAssembly();
             // The base directory is the folder holding the executable module. Language files are
             // looked up in its "lang" subfolder.
-            _baseDir = Path.GetDirectoryName(asm1.ManifestModule.FullyQualifiedName);
+            _baseDir = Path.GetDirectoryName(asm.ManifestModule.FullyQualifiedName);
 
             _orientation = SystemSettings.ScreenOrientation;
             this.Resize += new EventHandler(MainWin_Resize);
@@ -351,8 +350,7 @@ namespace ShoppingList
             // background, then the optional logo, then the button stack.
             if (SkinSupport._showBGImage)
             {
-                PlatformBitmap pbmp = SkinSupport._backgroundBmp;
-                background = new WindowlessImage(pbmp);
+                background = new WindowlessImage(SkinSupport._backgroundBmp);
                 background.Stretch = Stretch.Fill;
                 overlayPanel.Controls.Add(background);
             }
@@ -366,8 +364,7 @@ namespace ShoppingList
 
             if (SkinSupport._showLogo)
             {
-                PlatformBitmap pbmpLogo = SkinSupport._backgroundLogo;
-                logo = new WindowlessImage(pbmpLogo);
+                logo = new WindowlessImage(SkinSupport._backgroundLogo);
                 logo.HorizontalAlignment = HorizontalAlignment.Center;
                 logo.VerticalAlignment = VerticalAlignment.Center;
                 logo.Stretch = Stretch.Uniform;
@@ -376,15 +373,6 @@ namespace ShoppingList
 
             sp = new StackPanel();
             overlayPanel.Controls.Add(sp);
-
-            PlatformBitmap bmp1 = SkinSupport._btn2Up;
-            PlatformBitmap bmp2 = SkinSupport._btn2Up;
-            PlatformBitmap bmp3 = SkinSupport._btn2Up;
-            PlatformBitmap bmp4 = SkinSupport._btn2Up;
-            PlatformBitmap bmp5 = SkinSupport._btn2Down;
-
-            PlatformBitmap bmp11 = SkinSupport._btn1Up;
-            PlatformBitmap bmp12 = SkinSupport._btn1Down;
 
             sp.HorizontalAlignment = HorizontalAlignment.Stretch;
 
@@ -395,35 +383,35 @@ namespace ShoppingList
                 editShoppingBtn.Dispose();
                 editShoppingBtn = null;
             }
-            editShoppingBtn = new MyImageButton(bmp1, Stretch.None, bmp5);
+            editShoppingBtn = new MyImageButton(SkinSupport._btn2Up, Stretch.None, SkinSupport._btn2Down);
 
             if (savedListsBtn != null)
             {
                 savedListsBtn.Dispose();
                 savedListsBtn = null;
             }
-            savedListsBtn = new MyImageButton(bmp2, Stretch.None, bmp5);
+            savedListsBtn = new MyImageButton(SkinSupport._btn2Up, Stretch.None, SkinSupport._btn2Down);
 
             if (categoriesBtn != null)
             {
                 categoriesBtn.Dispose();
                 categoriesBtn = null;
             }
-            categoriesBtn = new MyImageButton(bmp3, Stretch.None, bmp5);
+            categoriesBtn = new MyImageButton(SkinSupport._btn2Up, Stretch.None, SkinSupport._btn2Down);
 
             if (smsPeopleBtn != null)
             {
                 smsPeopleBtn.Dispose();
                 smsPeopleBtn = null;
             }
-            smsPeopleBtn = new MyImageButton(bmp4, Stretch.None, bmp5);
+            smsPeopleBtn = new MyImageButton(SkinSupport._btn2Up, Stretch.None, SkinSupport._btn2Down);
 
             if (goShoppingBtn != null)
             {
                 goShoppingBtn.Dispose();
                 goShoppingBtn = null;
             }
-            goShoppingBtn = new MyImageButton(bmp11, Stretch.None, bmp12);
+            goShoppingBtn = new MyImageButton(SkinSupport._btn1Up, Stretch.None, SkinSupport._btn1Down);
 
             // Button text is 2 points larger than the default unless the skin asks for tiny fonts,
             // in which case the size is unchanged.
@@ -444,7 +432,6 @@ namespace ShoppingList
             editShoppingBtn.ForeColor = SkinSupport._fontColor;
             categoriesBtn.ForeColor = SkinSupport._fontColor;
             smsPeopleBtn.ForeColor = SkinSupport._fontColor;
-            editShoppingBtn.ForeColor = SkinSupport._fontColor;
             savedListsBtn.ForeColor = SkinSupport._fontColor;
             goShoppingBtn.ForeColor = SkinSupport._fontColor;
 

@@ -31,7 +31,7 @@ namespace ShoppingList
             psize = e.Graphics.MeasureString(this.Text, this.Font);
             // Vertical offset that centers the text on the image, e.g. a 40 px image and 16 px
             // text give a top of 12.
-            int iTop= (int)((float)((float)( MainWin._manilaHeader.Height)- psize.Height) / 2);
+            int iTop= (int)((MainWin._manilaHeader.Height - psize.Height) / 2);
             this.Height = MainWin._manilaHeader.Height;
             e.Graphics.DrawImage(MainWin._manilaHeader, new Rectangle(0, 0, this.Width, MainWin._manilaHeader.Height), new Rectangle(0, 0, MainWin._manilaHeader.Width, MainWin._manilaHeader.Height), GraphicsUnit.Pixel);
 

@@ -110,7 +110,7 @@ namespace ShoppingList
             // With nothing selected, Copy leaves the clipboard as it was.
             if (textBox.SelectionLength > 0)
             {
-                Clipboard.SetDataObject((object)textBox.SelectedText);
+                Clipboard.SetDataObject(textBox.SelectedText);
             }
         }
 #endregion ContextMenu
@@ -151,7 +151,7 @@ namespace ShoppingList
 		{
 			// Width leaves the left margin plus 2 pixels, for example 200 wide with a divider of 1
 			// gives 188.
-			this.textBox.Width = this.Width-10/MainWin._qvgaDevider - 2;
+			this.textBox.Width = this.Width-this.textBoxMargin - 2;
 			this.textBox.Bounds = new Rectangle(this.textBoxMargin,this.textBoxMargin, this.textBox.Width, this.textBox.Height);
 			this.textBox.ClientSize = new Size(this.textBox.Width, this.textBox.Height);
 		}

@@ -51,7 +51,7 @@ namespace ShoppingList
 			this.pathText.Parent = this;
 			this.Controls.Add(this.pathText);
 			
-			ControlHostItem cpi = new ControlHostItem(this.sliderList1);
+			new ControlHostItem(this.sliderList1);
 		}
 		public void Options_Closing(object sender, CancelEventArgs cArgs)
 		{
@@ -91,8 +91,7 @@ namespace ShoppingList
 		{
 			MainWin.fullScreen(this);
 			manilaHeader1.Text = MainWin._ini["options"]["OPTIONS"];
-			Color color = Color.FromArgb(0xdf, 0xdf, 0xdf);
-			this.sliderList1.BackColor = color;
+			this.sliderList1.BackColor = Color.FromArgb(0xdf, 0xdf, 0xdf);
 			menuBack.Text = MainWin._ini["menu"]["BACK"];
 
 			
@@ -106,7 +105,7 @@ namespace ShoppingList
 			autoSave.IconChecked = MainWin._toggleOn;
 			autoSave.IconUnchecked = MainWin._toggleOff;
 			autoSave.Text = MainWin._ini["options"]["AUTO_SAVE"];
-			autoSave.Checked = ShopingData._autoSave ? true : false;
+			autoSave.Checked = ShopingData._autoSave;
 			autoSave.OnItemChecked += new ItemChecked(this.autoSave_OnItemChecked);
 
 			CheckItem fullScreen = new CheckItem(this.sliderList1);
@@ -116,7 +115,7 @@ namespace ShoppingList
 			fullScreen.IconChecked = MainWin._toggleOn;
 			fullScreen.IconUnchecked = MainWin._toggleOff;
 			fullScreen.Text = MainWin._ini["options"]["FULL_SCREEN"];
-			fullScreen.Checked = ShopingData._fullScreen ? true : false;
+			fullScreen.Checked = ShopingData._fullScreen;
 			fullScreen.OnItemChecked += new ItemChecked(this.fullScreen_OnItemChecked);
 
 
@@ -127,7 +126,7 @@ namespace ShoppingList
 			sendOnlyChecked.IconChecked = MainWin._toggleOn;
 			sendOnlyChecked.IconUnchecked = MainWin._toggleOff;
 			sendOnlyChecked.Text = MainWin._ini["options"]["SMS_SEND_CHECKED_ONLY"];
-			sendOnlyChecked.Checked = ShopingData._sendOnlyCheckedSMS ? true : false;
+			sendOnlyChecked.Checked = ShopingData._sendOnlyCheckedSMS;
 			sendOnlyChecked.OnItemChecked += new ItemChecked(this.sendOnlyCheckedSMS_OnItemChecked);
 
 			this.sliderList1.EndUpdate();

@@ -168,7 +168,6 @@ namespace ShoppingList
 			this.sliderList1.Dispose();
 			this.manilaHeader = null;
 			this.txtAddItem = null;
-			this.txtAddItem = null;
 		}
 
 		/// <summary>
@@ -182,7 +181,7 @@ namespace ShoppingList
 			this.manilaHeader.Location = new Point(0,0);
 			// For example 60 pixels with a divider of 1, or 30 with a divider of 2.
 			this.btnAddItem.Width = 60/MainWin._qvgaDevider;
-			this.btnAddItem.Height = (int)(this.txtAddItem.Height);
+			this.btnAddItem.Height = this.txtAddItem.Height;
 			this.btnAddItem.Location = new Point(Width-btnAddItem.Width,manilaHeader.Height);
 			this.txtAddItem.Width = Width - btnAddItem.Width;
 			this.txtAddItem.Location = new Point(0,manilaHeader.Height);

@@ -155,8 +155,7 @@ namespace ShoppingList
 			sliderList1.Location			= new Point(0,manilaHeader1.Height);
 			sliderList1.Height				= ClientSize.Height - manilaHeader1.Height;
 			sliderList1.Width				= Width;
-			Color c							= Color.FromArgb(223,223,223);
-			sliderList1.BackColor			= c;
+			sliderList1.BackColor			= Color.FromArgb(223,223,223);
 
 			menuBack.Text					= MainWin._ini["menu"]["CANCEL"];
 
@@ -177,7 +176,7 @@ namespace ShoppingList
 				skin.doneBy					= ini["general"]["AUTHOR"];
 				// Only the exact value "1" counts as transparency, and any other value means a
 				// light skin.
-				skin.useTransparency		= ini["main_view"]["USE_TRANSPARENCY"].Equals("1")?true:false;
+				skin.useTransparency		= ini["main_view"]["USE_TRANSPARENCY"].Equals("1");
 				skin.fileName				= myName;
 				skinList.Add(skin);
 				ini.Clear();

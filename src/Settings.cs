@@ -70,8 +70,7 @@ namespace ShoppingList
 			sliderList1.Location = new System.Drawing.Point(0, manilaHeader1.Height);
 			sliderList1.Height = this.ClientSize.Height - manilaHeader1.Height;
 			sliderList1.Width = this.Width;
-			Color color = Color.FromArgb(0xdf, 0xdf, 0xdf);
-			this.sliderList1.BackColor = color;
+			this.sliderList1.BackColor = Color.FromArgb(0xdf, 0xdf, 0xdf);
 			menuBack.Text = MainWin._ini["menu"]["CANCEL"];
 
 			

@@ -268,19 +268,19 @@ namespace ShoppingList
 				ShopingData._skinName = attr.Value;
 			attr = docRoot.Attributes.GetNamedItem("hideChecked");
 			if (null != attr)
-				ShopingData._hideChecked = (attr.Value.Equals("T")) ? true : false;
+				ShopingData._hideChecked = attr.Value.Equals("T");
 			attr = docRoot.Attributes.GetNamedItem("autoSave");
 			if (null != attr)
-				ShopingData._autoSave = (attr.Value.Equals("T")) ? true : false;
+				ShopingData._autoSave = attr.Value.Equals("T");
 			attr = docRoot.Attributes.GetNamedItem("exportFile");
 			if (null != attr)
 				_exportFile = attr.Value;
 			attr = docRoot.Attributes.GetNamedItem("fullScreen");
 			if (null != attr)
-				ShopingData._fullScreen = (attr.Value.Equals("T")) ? true : false;
+				ShopingData._fullScreen = attr.Value.Equals("T");
             attr = docRoot.Attributes.GetNamedItem("sendOnlyCheckedSMS");
             if (null != attr)
-                ShopingData._sendOnlyCheckedSMS = (attr.Value.Equals("T")) ? true : false;
+                ShopingData._sendOnlyCheckedSMS = attr.Value.Equals("T");
 
 			// get available categories
 			nodeList = xmlDoc.GetElementsByTagName("CategoriesList");
@@ -350,7 +350,7 @@ namespace ShoppingList
 					attr = nodeList[j].Attributes.GetNamedItem("checked");
 					// Any value other than "T" counts as unchecked. A missing "checked" attribute
 					// throws, unlike "count", which defaults to empty.
-					item.isChecked = (attr.Value.Equals("T")) ? true : false;
+					item.isChecked = attr.Value.Equals("T");
 					shopingList.itemsList.Add(item);
 				}
 			}

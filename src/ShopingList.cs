@@ -651,7 +651,7 @@ private void CreateListFromData()
                                 if (!countVal.Equals(_itemsList[_selectedItemIndex].count))
                                     countOk = false;
                                 if (!catVal.Equals(_itemsList[_selectedItemIndex].category))
-                                    catOk = false; ;
+                                    catOk = false;
                             }
                         }
                     }
